@@ -408,14 +408,14 @@ namespace SetDataBase
                     if (del != (SetCount - 1))      // 削除位置が最終位置でない場合
                     {
                         // Closes the gap left by the deleted entry so CDat[0..SetCount-1] stays
-                        // packed in list order. The old last slot keeps a reference to the same
-                        // object as the slot before it, but it is beyond SetCount and is never
-                        // read. Example: SetCount 3, delete index 0 gives CDat[0]=old[1],
-                        // CDat[1]=old[2].
+                        // packed in list order. The old last slot gets a new object, since the
+                        // next 追加 fills it. Example: SetCount 3, delete index 0 gives
+                        // CDat[0]=old[1], CDat[1]=old[2].
                         for (i = del; i < (SetCount - 1); i++)
                         {
                             CDat[i] = CDat[i + 1];
                         }
+                        CDat[SetCount - 1] = new RxCommitDat();
                     }
                     //データ数を決定
                     i = SetCount - 1;
