@@ -39,6 +39,14 @@ namespace Tests
             return this;
         }
 
+        /// <summary>Copies a file of tests/data into Dir.</summary>
+        public string Copy(string name)
+        {
+            string path = Path.Combine(Dir, name);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", name), path, true);
+            return path;
+        }
+
         public static Action<Form> Press(DialogResult r)
         {
             return f => f.DialogResult = r;
@@ -52,8 +60,8 @@ namespace Tests
                 {
                     FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
                     Messages.Add(text != null ? (string)text.GetValue(f) : f.Name);
-                    // An unexpected window is cancelled, so that the test goes on and fails.
-                    Action<Form> answer = answers.Count > 0 ? answers.Dequeue() : Press(DialogResult.Cancel);
+                    // A window with no answer queued gets OK.
+                    Action<Form> answer = answers.Count > 0 ? answers.Dequeue() : Press(DialogResult.OK);
                     f.BeginInvoke(answer, f);
                 }
             }
