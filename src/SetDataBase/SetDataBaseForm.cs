@@ -297,8 +297,9 @@ namespace SetDataBase
             // entry being replaced.
             if (index == -2)             // 追加の時
             {                            // 最後に追加
-                ListItem.Selected = true;       // 表示を選択状態にする
+                // Selected after Add: Mono's ListView fails on adding a selected 17th item.
                 SetTransLV.Items.Add(ListItem);
+                ListItem.Selected = true;       // 表示を選択状態にする
             }
             else
             {
