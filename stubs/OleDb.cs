@@ -56,7 +56,7 @@ namespace System.Data.OleDb
             }
             else
             {
-                foreach (string name in Run("mdb-tables", false, "-1", source).Split('\n'))
+                foreach (string name in Run("mdb-tables", "-1", source).Split('\n'))
                 {
                     if (name != "")
                     {
@@ -99,7 +99,7 @@ namespace System.Data.OleDb
             if (cols == null)
             {
                 // The first line of mdb-export is the column names.
-                cols = tables[table] = Run("mdb-export", true, source, table).TrimEnd('\r').Split(',');
+                cols = tables[table] = Run("mdb-export", source, table).Split('\n')[0].TrimEnd('\r').Split(',');
             }
             return cols;
         }
@@ -112,8 +112,8 @@ namespace System.Data.OleDb
             }
         }
 
-        // Runs an mdbtools command and returns its output, or only its first line.
-        static string Run(string file, bool firstLine, params string[] args)
+        // Runs an mdbtools command and returns its output.
+        static string Run(string file, params string[] args)
         {
             StringBuilder sb = new StringBuilder();
             foreach (string a in args)
@@ -134,7 +134,7 @@ namespace System.Data.OleDb
                 {
                     throw new IOException(file + ": " + error.Trim());
                 }
-                return firstLine ? output.Split('\n')[0] : output;
+                return output;
             }
         }
     }
