@@ -34,8 +34,8 @@ namespace System.Data.OleDb
             string ext = Path.GetExtension(source).ToLower();
             if (ext == ".xls" || ext == ".xlsx")
             {
-                // Sheets are listed as Jet lists them, the name followed by "$"; the first row
-                // gives the column names.
+                // Sheets are listed as Jet lists them, the name followed by "$" and quoted when it
+                // has a space; the first row gives the column names.
                 using (FileStream fs = File.Open(source, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 using (IExcelDataReader r = ExcelReaderFactory.CreateReader(fs))
                 {
@@ -50,7 +50,7 @@ namespace System.Data.OleDb
                                 cols[i] = Convert.ToString(r.GetValue(i));
                             }
                         }
-                        tables[r.Name + "$"] = cols;
+                        tables[r.Name.Contains(" ") ? "'" + r.Name + "$'" : r.Name + "$"] = cols;
                     } while (r.NextResult());
                 }
             }

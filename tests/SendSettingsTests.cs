@@ -13,7 +13,12 @@ namespace Tests
         // As the example opens it: on a new TxInfo.
         static 送信情報設定 Open()
         {
-            送信情報設定 form = new 送信情報設定(new TxInfo());
+            return Open(new TxInfo());
+        }
+
+        static 送信情報設定 Open(TxInfo sd)
+        {
+            送信情報設定 form = new 送信情報設定(sd);
             form.Show();
             return form;
         }
@@ -93,6 +98,93 @@ namespace Tests
                 Assert.Equal(4, saved.DatType);
                 Assert.Equal("出荷$", saved.TableName);
                 Assert.Equal(new short[] { -1, 2 }, saved.TableFld.Take(2));
+            }
+        }
+
+        [Fact]
+        public void SaveTakesATypedSourceWithoutEnter()
+        {
+            using (Ui ui = new Ui())
+            {
+                string source = Path.Combine(ui.Dir, "data.csv");
+                File.WriteAllText(source, "a,b,c");
+                送信情報設定 form = Open();
+                Type(form, "送信ﾃﾞｰﾀTB", source);
+                Type(form, "BhtFileTB", "DATA.TXT");
+                Ui.Click(form, "保存Btn");
+
+                Assert.Equal(source, Saved(Path.Combine(ui.Dir, "DATA.flda")).DatSouce);
+            }
+        }
+
+        [Fact]
+        public void SheetsWithSpacesInTheirNamesAreListed()
+        {
+            using (Ui ui = new Ui())
+            {
+                送信情報設定 form = Open();
+                Type(form, "送信ﾃﾞｰﾀTB", ui.Copy("spaced.xlsx"));
+                Format(form, 4);
+
+                Assert.Equal(new object[] { "'出荷 一覧$'" }, Ui.Get<ListBox>(form, "TableLB").Items.Cast<object>());
+                Assert.Equal(new object[] { "ﾃﾞｰﾀを無視する", "伝票No", "数量" }, Ui.Get<ComboBox[]>(form, "TFCB")[0].Items.Cast<object>());
+            }
+        }
+
+        [Fact]
+        public void StoredMappingIsPulledBackToTheColumnsRead()
+        {
+            using (Ui ui = new Ui())
+            {
+                // Field 11 took the fourth column of a wider table; 出荷$ has three.
+                TxInfo sd = new TxInfo { DatType = 4, DatSouce = ui.Copy("ship.xlsx"), TableName = "出荷$", BhtFldCount = 11 };
+                sd.TableFld[10] = 3;
+                送信情報設定 form = Open(sd);
+                Ui.Click(form, "DownBtn");
+                Assert.Equal(2, sd.TableFld[10]);
+                Assert.Equal("数量", Ui.Get<ComboBox[]>(form, "TFCB")[9].SelectedItem);
+
+                // With the source gone no column is read, and the mapping stays as stored.
+                sd = new TxInfo { DatType = 3, DatSouce = Path.Combine(ui.Dir, "none.mdb"), BhtFldCount = 2 };
+                sd.TableFld[0] = -1;
+                Open(sd);
+                Assert.Equal(new short[] { -1, 1 }, sd.TableFld.Take(2));
+            }
+        }
+
+        [Fact]
+        public void AfterAWarningOnEnterTheOtherBoxesStillTakeChanges()
+        {
+            using (Ui ui = new Ui())
+            {
+                送信情報設定 form = Open();
+                Type(form, "送信ﾃﾞｰﾀTB", Path.Combine(ui.Dir, "none.txt"));
+                Enter(form);
+                Type(form, "BhtFldTB", "3");
+                Type(form, "BhtFileTB", "DATA.TXT");
+
+                Assert.EndsWith("ファイルが存在しません", ui.Messages.Single());
+                Assert.Equal(3, Ui.Get<TxInfo>(form, "SetDat").BhtFldCount);
+                Assert.Equal("DATA.flda", Ui.Get<Label>(form, "設定ﾌｧｲﾙ").Text);
+            }
+        }
+
+        [Fact]
+        public void PastedTextThatIsNotANumberIsCleared()
+        {
+            using (new Ui())
+            {
+                送信情報設定 form = Open();
+                TextBox width = Ui.Get<TextBox[]>(form, "BFTB")[0];
+                TextBox count = Ui.Get<TextBox>(form, "BhtFldTB");
+                width.Text = "12";
+                width.Text = "1x";
+                count.Text = "abc";
+
+                Assert.Equal(new[] { "", "" }, new[] { width.Text, count.Text });
+                TxInfo sd = Ui.Get<TxInfo>(form, "SetDat");
+                Assert.Equal(12, sd.BhtFldLen[0]);
+                Assert.Equal(1, sd.BhtFldCount);
             }
         }
 

@@ -25,6 +25,7 @@ namespace SetDataBase
         OleDbConnection dbcn;
         DataTable dt;
         string CdFile;
+        bool EndFlg;            // True:終了確認後
 
         private ListView SetTransLV;
         private ColumnHeader BHTﾌｧｲﾙ;
@@ -256,6 +257,7 @@ namespace SetDataBase
                     return;
                 }
             }
+            EndFlg = true;
         }
 
         //終了
@@ -276,13 +278,17 @@ namespace SetDataBase
             }
             else
             {
-                // With no entries the settings file is removed rather than saved empty.
-                if (System.IO.File.Exists(CdFile))
-                {
-                    System.IO.File.Delete(CdFile);
-                }
-                dbcn.Close();
                 this.Close();
+                // With no entries the settings file is removed rather than saved empty, once the
+                // closing is confirmed; Cancel keeps the file and the connection.
+                if (EndFlg)
+                {
+                    if (System.IO.File.Exists(CdFile))
+                    {
+                        System.IO.File.Delete(CdFile);
+                    }
+                    dbcn.Close();
+                }
             }
         }
 

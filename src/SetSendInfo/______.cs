@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Data;
 using System.IO;
 using System.Drawing;
+using System.Globalization;
 using System.Text;
 using System.Windows.Forms;
 using System.Data.OleDb;
@@ -27,6 +28,7 @@ namespace SetSendInfo
     /// nor write back into SetDat.
     /// </summary>
     private bool SetFlag;               // 画面の setting flag
+    private bool MsgFlag;               // 送信ﾃﾞｰﾀTBのｴﾗｰﾒｯｾｰｼﾞ表示後
     /// <summary>
     /// Index of the field shown in the first of the ten visible rows; visible row i edits field
     /// Top+i.
@@ -908,9 +910,9 @@ namespace SetSendInfo
         送信ﾃﾞｰﾀ形式CB.SelectedIndex = tmp;
       else {
         fext = Path.GetExtension(sd.DatSouce).ToLower();
-        if ( fext.Equals(".mdb") ) 
+        if ( fext.Equals(".mdb") || fext.Equals(".accdb") ) 
           送信ﾃﾞｰﾀ形式CB.SelectedIndex = 3;
-        else if ( fext.Equals(".xls") )
+        else if ( fext.Equals(".xls") || fext.Equals(".xlsx") )
           送信ﾃﾞｰﾀ形式CB.SelectedIndex = 4;
         else
           送信ﾃﾞｰﾀ形式CB.SelectedIndex = 0;
@@ -989,8 +991,8 @@ namespace SetSendInfo
               送信ﾃﾞｰﾀTB.Focus();
               return;
             }
-            // Reconnects and reloads the table list, so a source that cannot be opened blocks
-            // saving.
+            // Reconnects and reloads the table list, so a source or table that cannot be read
+            // blocks saving.
             if ( !ﾃｰﾌﾞﾙﾘｽLB表示() ) {
               return;
             }
@@ -1038,6 +1040,7 @@ namespace SetSendInfo
               BhtFldTB.Focus();
             }
             else {
+              SetDat.DatSouce = 送信ﾃﾞｰﾀTB.Text;
               SetDat.BhtFName = BhtFileTB.Text;
               try {
                 // Any text that does not parse as a number aborts the save before anything is
@@ -1176,7 +1179,7 @@ namespace SetSendInfo
     }
 
 //  送信ﾃｰﾌﾞﾙﾌｨｰﾙﾄﾞ名 読み取り
-    private void GetTableField()
+    private bool GetTableField()
     {
       int i, j, fldcnt;
       OleDbDataReader dr = null;
@@ -1204,7 +1207,7 @@ namespace SetSendInfo
         sb.Append("\r\nを読み取れません!!");
         MessageBox.Show(sb.ToString(), Text,
                            MessageBoxButtons.OK, MessageBoxIcon.Warning);
-        return;
+        return false;
       }
       fldcnt = dr.FieldCount;
       SetFlag = true;               // setting中
@@ -1225,6 +1228,7 @@ namespace SetSendInfo
       SetFlag = false;               // setting中
       dr.Close();
       変更 = true;
+      return true;
     }
 
 //  送信ﾃｰﾌﾞﾙﾘｽﾄを表示
@@ -1266,8 +1270,9 @@ namespace SetSendInfo
       }
       else {      // xlsの場合      
         foreach ( DataRow rec in SchTb.Rows ) {
-          // Worksheets are listed under names ending in "$"; other names are skipped.
-          if ( rec[2].ToString().EndsWith("$") ) {
+          // Worksheets are listed under names ending in "$", or in "$'" when the name is quoted (a
+          // name with spaces); other names are skipped.
+          if ( rec[2].ToString().EndsWith("$") || rec[2].ToString().EndsWith("$'") ) {
             TableLB.Items.Add(rec[2].ToString());
           }
         }
@@ -1280,10 +1285,10 @@ namespace SetSendInfo
         TableLB.SelectedIndex = TableLB.Items.IndexOf(SetDat.TableName);
       if ( TableLB.SelectedIndex < 0 )
         TableLB.SelectedIndex = 0;
-      GetTableField();
+      bool fld = GetTableField();
       SetFlag = false;                // setting中
       dbcn.Close();
-      return true;
+      return fld;
     }
 
 //  BHTﾌｨｰﾙﾄﾞ桁数を表示
@@ -1319,9 +1324,13 @@ namespace SetSendInfo
             n = i + Top;
             if ( SetDat.TableFld[n] < 0 )
               SetDat.TableFld[n] = -1;
-            if ( SetDat.TableFld[Top+i] >= TFCB[i].Items.Count )
-              SetDat.TableFld[Top+i] = (short)(TFCB[i].Items.Count - 2);
+            // The combo holds the "ignore" item and one item a column, so the last column is
+            // Items.Count - 2; an empty combo (no table read) leaves the mapping as it is.
+            if ( TFCB[i].Items.Count > 0 ) {
+              if ( SetDat.TableFld[Top+i] >= TFCB[i].Items.Count - 1 )
+                SetDat.TableFld[Top+i] = (short)(TFCB[i].Items.Count - 2);
               TFCB[i].SelectedIndex = SetDat.TableFld[Top+i] + 1;
+            }
           }
           else
             TFCB[i].Visible = false;
@@ -1454,9 +1463,9 @@ namespace SetSendInfo
       else {
         送信ﾃﾞｰﾀDlg.Title = "送信データソースを設定してください";
         if ( 送信ﾃﾞｰﾀ形式CB.SelectedIndex == 3 )
-          送信ﾃﾞｰﾀDlg.Filter = "Accessテータ|*.mdb";
+          送信ﾃﾞｰﾀDlg.Filter = "Accessテータ|*.mdb;*.accdb";
         else 
-          送信ﾃﾞｰﾀDlg.Filter = "Excelシート|*.xls";
+          送信ﾃﾞｰﾀDlg.Filter = "Excelシート|*.xls;*.xlsx";
      }
       DialogResult fd = 送信ﾃﾞｰﾀDlg.ShowDialog();
       if ( fd == DialogResult.OK ) { 
@@ -1487,10 +1496,10 @@ namespace SetSendInfo
     void 送信ﾃﾞｰﾀTB_KeyUp(object sender, KeyEventArgs e)
     {
       string fext;
-      // After an error message, SetFlag is left true so the next key release only clears it and
+      // After an error message, MsgFlag is left true so the next key release only clears it and
       // runs no second check.
-      if ( SetFlag ) 
-        SetFlag = false;
+      if ( MsgFlag ) 
+        MsgFlag = false;
       else if ( e.KeyCode == Keys.Return ) {
         if ( !File.Exists(送信ﾃﾞｰﾀTB.Text) ) {
           sb.Clear();
@@ -1498,7 +1507,7 @@ namespace SetSendInfo
           sb.Append("\r\nファイルが存在しません");
           MessageBox.Show(sb.ToString(), Text, 
                           MessageBoxButtons.OK, MessageBoxIcon.Warning);
-          SetFlag = true;
+          MsgFlag = true;
         }
         else {
           fext =Path.GetExtension(送信ﾃﾞｰﾀTB.Text).ToLower();
@@ -1507,7 +1516,7 @@ namespace SetSendInfo
             MessageBox.Show("Textファイルを指定してください",
                             Text, MessageBoxButtons.OK,
                             MessageBoxIcon.Warning);
-            SetFlag = true;
+            MsgFlag = true;
           }
           //      Mdb形式を選んでいたら
           else if ( 送信ﾃﾞｰﾀ形式CB.SelectedIndex == 3 
@@ -1515,7 +1524,7 @@ namespace SetSendInfo
             MessageBox.Show("Accessファイルを指定してください",
                             Text, MessageBoxButtons.OK,
                             MessageBoxIcon.Warning);
-            SetFlag = true;
+            MsgFlag = true;
           }
           //      Excel形式を選んでいたら
           else if ( 送信ﾃﾞｰﾀ形式CB.SelectedIndex == 4 
@@ -1523,7 +1532,7 @@ namespace SetSendInfo
             MessageBox.Show("Excelファイルを指定してください",
                             Text, MessageBoxButtons.OK,
                             MessageBoxIcon.Warning);
-            SetFlag = true;
+            MsgFlag = true;
             InitTableList();
             DspBhtFld();
           }
@@ -1635,7 +1644,11 @@ namespace SetSendInfo
     {
       int tmp;
       if ( !SetFlag && ((TextBox)sender).Text != "" ) {
-        tmp = Convert.ToInt32(((TextBox)sender).Text);
+        // Pasted text that is not all digits is cleared, as typing refuses it.
+        if ( !int.TryParse(((TextBox)sender).Text, NumberStyles.None, null, out tmp) ) {
+          ((TextBox)sender).Text = "";
+          return;
+        }
         // Pasted or other text over the limit is clamped to 30 fields.
         if ( tmp > 30 ) {
           tmp = 30;
@@ -1716,7 +1729,11 @@ namespace SetSendInfo
       int i, tmp;
 
       if ( !SetFlag && ((TextBox)sender).Text != "" ) {
-        tmp = Convert.ToInt32(((TextBox)sender).Text);
+        // Pasted text that is not all digits is cleared, as typing refuses it.
+        if ( !int.TryParse(((TextBox)sender).Text, NumberStyles.None, null, out tmp) ) {
+          ((TextBox)sender).Text = "";
+          return;
+        }
         // The value written back is capped at 8192, but the text box keeps what was typed.
         if ( tmp > 8192 ) {
           tmp = 8192;
