@@ -150,10 +150,11 @@ namespace Touroku
             {
                 ﾃｰﾌﾞﾙLB.Text = "保存Excelｼｰﾄ";
             }
-            // Column 2 of each schema row is the table name; Excel sheets end in "$".
+            // Column 2 of each schema row is the table name; Excel sheets end in "$", or in "$'"
+            // when the name is quoted (a name with spaces).
             foreach (DataRow rec in dt.Rows)
             {
-                if (!ExcelFlg || rec[2].ToString().EndsWith("$"))
+                if (!ExcelFlg || rec[2].ToString().EndsWith("$") || rec[2].ToString().EndsWith("$'"))
                 {
                     TableLB.Items.Add(rec[2].ToString());
                 }
