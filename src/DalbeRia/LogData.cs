@@ -8,7 +8,6 @@ namespace DalbeRia
 	{
 		public LogData(int mode, string wf)
 		{
-			DateTime now;
 			// Capacity 512, maximum 1024; a longer path makes Append throw.
 			this.sb = new StringBuilder(512, 1024);
 			this.sb.Append(wf);
@@ -17,7 +16,7 @@ namespace DalbeRia
 				this.sb.Append("\\");
 			}
 			this.sb.Append("DalbeRia");
-			now = DateTime.Now;
+			DateTime now = DateTime.Now;
 			this.dt = now;
 			switch (mode)
 			{
@@ -52,7 +51,6 @@ namespace DalbeRia
 				this.sb.Append("-------------------------------------------------------------------------------");
 				this.LogSw.WriteLine(this.sb.ToString());
 				this.LogSw.Flush();
-				this.LogSw.Flush();
 			}
 		}
 
@@ -83,7 +81,7 @@ namespace DalbeRia
 		}
 
 		public StreamWriter LogSw;
-		private ValueType dt;
+		private DateTime dt;
 		private string LogFile;
 		private StringBuilder sb;
 	}

@@ -33,10 +33,9 @@ namespace DalbeRia
 		}
 		private void DisposeComponents()
 		{
-			System.ComponentModel.Container container1 = this.components;
-			if (container1 != null)
+			if (this.components != null)
 			{
-				container1.Dispose();
+				this.components.Dispose();
 			}
 		}
 
@@ -60,7 +59,7 @@ namespace DalbeRia
 			this.通信ｽﾋﾟｰﾄﾞCB.Name = "通信ｽﾋﾟｰﾄﾞCB";
 			this.通信ｽﾋﾟｰﾄﾞCB.Size = new Size(70, 20);
 			this.通信ｽﾋﾟｰﾄﾞCB.TabIndex = 7;
-			this.通信ｽﾋﾟｰﾄﾞCB.KeyPress += this.KeyPress0;
+			this.通信ｽﾋﾟｰﾄﾞCB.KeyPress += this.CB_KeyPress;
 			this.通信ﾎﾟｰﾄCB.BackColor = Color.White;
 			this.通信ﾎﾟｰﾄCB.Font = new Font("MS UI Gothic", 9f, FontStyle.Regular, GraphicsUnit.Point, 128);
 			this.通信ﾎﾟｰﾄCB.FormattingEnabled = true;
@@ -68,7 +67,7 @@ namespace DalbeRia
 			this.通信ﾎﾟｰﾄCB.Name = "通信ﾎﾟｰﾄCB";
 			this.通信ﾎﾟｰﾄCB.Size = new Size(70, 20);
 			this.通信ﾎﾟｰﾄCB.TabIndex = 6;
-			this.通信ﾎﾟｰﾄCB.KeyPress += this.KeyPress0;
+			this.通信ﾎﾟｰﾄCB.KeyPress += this.CB_KeyPress;
 			this.label2.AutoSize = true;
 			this.label2.Location = new Point(10, 44);
 			this.label2.Name = "label2";
@@ -111,10 +110,8 @@ namespace DalbeRia
 		}
 		private void PortSettingsForm_Load(object sender, EventArgs e)
 		{
-			string[] array = this.PortNames;
-			for (int i = 0; i < array.Length; i++)
+			foreach (string item in this.PortNames)
 			{
-				string item = array[i];
 				this.通信ﾎﾟｰﾄCB.Items.Add(item);
 			}
 			// Index 0 is 460800, so the speed list always starts with a selection.
@@ -136,8 +133,7 @@ namespace DalbeRia
 					this.通信情報.通信ｽﾋﾟｰﾄﾞ = 460800;
 					break;
 				}
-				通信情報CL cl = this.通信情報;
-				this.条件読取保存.PutPortSpeed(cl.通信ﾎﾟｰﾄ, cl.通信ｽﾋﾟｰﾄﾞ);
+				this.条件読取保存.PutPortSpeed(this.通信情報.通信ﾎﾟｰﾄ, this.通信情報.通信ｽﾋﾟｰﾄﾞ);
 				base.Close();
 			}
 		}
@@ -145,7 +141,7 @@ namespace DalbeRia
 		/// <summary>
 		/// Swallows typed characters so values come only from the lists.
 		/// </summary>
-		private void KeyPress0(object sender, KeyPressEventArgs e)
+		private void CB_KeyPress(object sender, KeyPressEventArgs e)
 		{
 			e.KeyChar = '\0';
 		}

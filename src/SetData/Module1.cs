@@ -5,12 +5,12 @@ using System.Xml;
 namespace SetData
 {
     /// <summary>
-    /// Reads (ne) and writes (nf) the receive settings file, kept as XML.
+    /// Reads and writes the receive settings file, kept as XML.
     /// </summary>
     public static class Module1
     {
         //読込：読み取った設定数を返す
-        public static int ne(string fileType, string path, RxCommitDat[] dat)
+        public static int Load(string fileType, string path, RxCommitDat[] dat)
         {
             int i = 0;
 
@@ -47,7 +47,7 @@ namespace SetData
         }
 
         //保存：先頭から count 件
-        public static bool nf(string fileType, string path, RxCommitDat[] dat, int count)
+        public static bool Save(string fileType, string path, RxCommitDat[] dat, int count)
         {
             try
             {

@@ -225,7 +225,7 @@ namespace SetDataBase
 
             // Fills CDat from the settings file and returns how many entries were read. The list
             // is built in the same order, which keeps the index pairing with CDat.
-            SetCount = Module1.ne(FileType, CdFile, CDat);
+            SetCount = Module1.Load(FileType, CdFile, CDat);
 
             if (SetCount > 0)
             {
@@ -263,15 +263,12 @@ namespace SetDataBase
         //終了
         private void tpEndBtn_Click(object sender, EventArgs e)
         {
-            int i;
-
             //xml で保存
-            i = SetCount;
-            if (i > 0)
+            if (SetCount > 0)
             {
                  // The form closes only when saving succeeds. On failure it stays open so the
                  // entries are not lost.
-                 if (Module1.nf(FileType, CdFile, CDat, i))
+                 if (Module1.Save(FileType, CdFile, CDat, SetCount))
                 {
                     this.Close();
                 }

@@ -18,7 +18,6 @@ namespace SetSendInfo
   {
     SetData.TxInfo SetDat;
     OleDbConnection dbcn = new OleDbConnection();
-    DataTable dt;
     private Label[] BFLabel;
     private TextBox[] BFTB;
     private ComboBox[] TFCB;
@@ -31,9 +30,9 @@ namespace SetSendInfo
     private bool MsgFlag;               // 送信ﾃﾞｰﾀTBのｴﾗｰﾒｯｾｰｼﾞ表示後
     /// <summary>
     /// Index of the field shown in the first of the ten visible rows; visible row i edits field
-    /// Top+i.
+    /// TopFld+i.
     /// </summary>
-    private int Top;                    // setting top # of Dat
+    private int TopFld;                 // setting top # of Dat
 
     private TextBox BFTB10;
     private TextBox BFTB9;
@@ -116,18 +115,19 @@ namespace SetSendInfo
     }
 
     /// <summary>
-    /// Dispose0 drops the control arrays before the base class disposes the controls themselves.
+    /// ReleaseControlArrays drops the control arrays before the base class disposes the controls
+    /// themselves.
     /// </summary>
     protected override void Dispose( bool disposing )
     {
-      Dispose0();
+      ReleaseControlArrays();
       if ( disposing ) {
         if ( components != null )
           components.Dispose();
       }
       base.Dispose( disposing );
     }
-    void Dispose0()
+    void ReleaseControlArrays()
     {
       BFTB = null;
       TFCB = null;
@@ -902,14 +902,13 @@ namespace SetSendInfo
 
       int tmp;
       string fext;
-      SetData.TxInfo sd = SetDat;
-      tmp = sd.DatType;
+      tmp = SetDat.DatType;
       // Indexes 0 to 4 follow the order of the items in 送信ﾃﾞｰﾀ形式CB. Any other value makes the
       // format come from the source extension, and the source input is then locked.
       if ( tmp >= 0 && tmp <= 4 )
         送信ﾃﾞｰﾀ形式CB.SelectedIndex = tmp;
       else {
-        fext = Path.GetExtension(sd.DatSouce).ToLower();
+        fext = Path.GetExtension(SetDat.DatSouce).ToLower();
         if ( fext.Equals(".mdb") || fext.Equals(".accdb") ) 
           送信ﾃﾞｰﾀ形式CB.SelectedIndex = 3;
         else if ( fext.Equals(".xls") || fext.Equals(".xlsx") )
@@ -931,9 +930,8 @@ namespace SetSendInfo
       else
         設定ﾌｧｲﾙ.Text = "";
       BhtFileTB.Text = SetDat.BhtFName;
-      tmp = SetDat.BhtFldCount;
-      BhtFldTB.Text = tmp.ToString();
-      Top = 0;
+      BhtFldTB.Text = SetDat.BhtFldCount.ToString();
+      TopFld = 0;
       DspData();                  // Dataを画面に表示
       SetFlag = false;
       // Cleared last, because filling the controls above may have set it.
@@ -1084,7 +1082,7 @@ namespace SetSendInfo
 //  データーベースファイルに接続する
     private bool ConnectDataBase()
     {
-      string fext, sheet;
+      string fext;
 
 //    DB fileは存在するか？
       if ( !File.Exists(送信ﾃﾞｰﾀTB.Text) ) {
@@ -1188,10 +1186,7 @@ namespace SetSendInfo
       SetDat.TableName = TableLB.SelectedItem.ToString();    // 送信ﾃｰﾌﾞﾙ名
       sb.Clear();
       sb.Append("SELECT * FROM ");
-      if ( 送信ﾃﾞｰﾀ形式CB.SelectedIndex == 4 ) 
-        sb.AppendFormat("[{0}]", SetDat.TableName);
-      else
-        sb.AppendFormat("[{0}]", SetDat.TableName);
+      sb.AppendFormat("[{0}]", SetDat.TableName);
       OleDbCommand cmds = new OleDbCommand(sb.ToString(), dbcn);
       try {
         dr = cmds.ExecuteReader();
@@ -1301,35 +1296,34 @@ namespace SetSendInfo
         DbTableFldLB.Text = "Excelｼｰﾄの\r\nﾃﾞｰﾀ項目";
       else
         DbTableFldLB.Text = "";
-      SetData.TxInfo fd = SetDat;
-      n = fd.BhtFldCount;
-      // Keeps the ten rows filled when possible: with 15 fields and Top 8, Top becomes 5, so the
-      // rows show fields 6 to 15.
+      n = SetDat.BhtFldCount;
+      // Keeps the ten rows filled when possible: with 15 fields and TopFld 8, TopFld becomes 5, so
+      // the rows show fields 6 to 15.
       if ( n > 10 ) { 
-        if ( (n - Top) < 10 ) 
-          Top = n - 10;
+        if ( (n - TopFld) < 10 ) 
+          TopFld = n - 10;
       }
       else
-        Top = 0;
-      // Fills at most ten rows, starting from field Top.
-      for ( i=0, j=0; j<fd.BhtFldCount; i++, j++ ) {
+        TopFld = 0;
+      // Fills at most ten rows, starting from field TopFld.
+      for ( i=0, j=0; j<SetDat.BhtFldCount; i++, j++ ) {
         if ( i < 10 ) {
           BFLabel[i].Visible = true;
-          BFLabel[i].Text = (i + Top + 1).ToString(); 
+          BFLabel[i].Text = (i + TopFld + 1).ToString(); 
           BFTB[i].Visible = true;
-          BFTB[i].Text = SetDat.BhtFldLen[Top+i].ToString();
+          BFTB[i].Text = SetDat.BhtFldLen[TopFld+i].ToString();
           // The column combos appear only for Access and Excel sources (index above 2).
           if ( 送信ﾃﾞｰﾀ形式CB.SelectedIndex > 2 ) {
             TFCB[i].Visible = true;
-            n = i + Top;
+            n = i + TopFld;
             if ( SetDat.TableFld[n] < 0 )
               SetDat.TableFld[n] = -1;
             // The combo holds the "ignore" item and one item a column, so the last column is
             // Items.Count - 2; an empty combo (no table read) leaves the mapping as it is.
             if ( TFCB[i].Items.Count > 0 ) {
-              if ( SetDat.TableFld[Top+i] >= TFCB[i].Items.Count - 1 )
-                SetDat.TableFld[Top+i] = (short)(TFCB[i].Items.Count - 2);
-              TFCB[i].SelectedIndex = SetDat.TableFld[Top+i] + 1;
+              if ( SetDat.TableFld[TopFld+i] >= TFCB[i].Items.Count - 1 )
+                SetDat.TableFld[TopFld+i] = (short)(TFCB[i].Items.Count - 2);
+              TFCB[i].SelectedIndex = SetDat.TableFld[TopFld+i] + 1;
             }
           }
           else
@@ -1347,13 +1341,13 @@ namespace SetSendInfo
           TFCB[i].Visible = false;
         }
       }
-      if ( Top > 0 ) {
+      if ( TopFld > 0 ) {
         UpBtn.Enabled = true;
       }
       else 
         UpBtn.Enabled = false;
       // ▼ is enabled only while fields remain below the tenth visible row.
-      if ( (SetDat.BhtFldCount - Top) > 10 ) {
+      if ( (SetDat.BhtFldCount - TopFld) > 10 ) {
         DownBtn.Enabled = true;
       }
       else 
@@ -1467,8 +1461,7 @@ namespace SetSendInfo
         else 
           送信ﾃﾞｰﾀDlg.Filter = "Excelシート|*.xls;*.xlsx";
      }
-      DialogResult fd = 送信ﾃﾞｰﾀDlg.ShowDialog();
-      if ( fd == DialogResult.OK ) { 
+      if ( 送信ﾃﾞｰﾀDlg.ShowDialog() == DialogResult.OK ) { 
         送信ﾃﾞｰﾀTB.Text = 送信ﾃﾞｰﾀDlg.FileName;
         // The table list is reloaded only when the chosen file differs from the stored source.
         if ( SetDat.DatSouce != 送信ﾃﾞｰﾀTB.Text ) { 
@@ -1654,11 +1647,10 @@ namespace SetSendInfo
           tmp = 30;
           ((TextBox)sender).Text = "30";
         }
-        SetData.TxInfo fd = SetDat;
         // Redraws only when the count really changes. The redraw runs under SetFlag so its row
         // updates do not write back.
-        if ( tmp != fd.BhtFldCount ) {
-          fd.BhtFldCount = tmp;
+        if ( tmp != SetDat.BhtFldCount ) {
+          SetDat.BhtFldCount = tmp;
           SetFlag = true;    // setting中
           DspBhtFld();
           SetFlag = false;  // not setting中
@@ -1739,9 +1731,9 @@ namespace SetSendInfo
           tmp = 8192;
         }
         for ( i=0; i<10; i++ ) {
-          // Finds which row sent the change and stores it into field Top+row.
-          if ( (TextBox)sender == BFTB[i] ) {
-            SetDat.BhtFldLen[Top+i] = (short)tmp;
+          // Finds which row sent the change and stores it into field TopFld+row.
+          if ( sender == BFTB[i] ) {
+            SetDat.BhtFldLen[TopFld+i] = (short)tmp;
             break;
           }
         }
@@ -1756,9 +1748,9 @@ namespace SetSendInfo
       if ( !SetFlag ) {
 //      テーブルﾌｨｰﾙﾄﾞの変更チェック
         for ( i=0; i<10; i++ ) {
-          if ( (ComboBox)sender == TFCB[i] ) {
+          if ( sender == TFCB[i] ) {
             // Combo index minus one gives the column index; the "ignore" item stores -1.
-            SetDat.TableFld[Top+i] =(short)(((ComboBox)sender).SelectedIndex - 1);
+            SetDat.TableFld[TopFld+i] =(short)(((ComboBox)sender).SelectedIndex - 1);
             break;
           }
         }
@@ -1771,8 +1763,8 @@ namespace SetSendInfo
     {
       // Scrolling is possible only with more than ten fields.
       if ( SetDat.BhtFldCount >= 11 ) {
-        if ( Top > 0 ) {
-          Top = Top - 1;
+        if ( TopFld > 0 ) {
+          TopFld = TopFld - 1;
           SetFlag = true;    // setting中
           DspBhtFld();
           SetFlag = false;  // not setting中
@@ -1783,14 +1775,11 @@ namespace SetSendInfo
 //  ﾌｨｰﾙﾄﾞ欄を▼で1増やす
     private void DownBtn_Click(object sender, EventArgs e)
     {
-      int i1, i2;
-      i1 = SetDat.BhtFldCount;
-      if ( i1 >= 11 ) {
-        i2 = Top;
-        // Moves down only while more than ten fields remain from Top, so the last row never passes
-        // the last field.
-        if ( (i1 - i2) > 10 ) {
-          Top = i2 + 1;
+      if ( SetDat.BhtFldCount >= 11 ) {
+        // Moves down only while more than ten fields remain from TopFld, so the last row never
+        // passes the last field.
+        if ( (SetDat.BhtFldCount - TopFld) > 10 ) {
+          TopFld = TopFld + 1;
           SetFlag = true;    // setting中
           DspBhtFld();
           SetFlag = false;  // not setting中
